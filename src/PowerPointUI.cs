@@ -23,6 +23,21 @@ namespace LectCommAddIn
         }
 
         /// <summary>      
+        ///    Adds the add-in's menu item to the Tools menu.
+        /// </summary>
+        public static void CreateMenu(PowerPoint.Application application) {
+            CommandBarPopup tools = (CommandBarPopup)
+                application.CommandBars.ActiveMenuBar.Controls["Tools"];
+            // Temporary, so the host does not keep the item once it quits.
+            MenuItem = (CommandBarButton) tools.Controls.Add(
+                MsoControlType.msoControlButton, Type.Missing, Type.Missing,
+                Type.Missing, true);
+            MenuItem.Caption = MENU_ITEM_NAME;
+            MenuItem.Click +=
+                new _CommandBarButtonEvents_ClickEventHandler(MenuItem_Click);
+        }
+
+        /// <summary>      
         ///    Deletes the add-in's menu item from the Tools menu.
         /// </summary>
         public static void DeleteMenu(PowerPoint.Application application) {

@@ -48,6 +48,7 @@ namespace LectCommAddIn
 		public void OnDisconnection(ext_DisconnectMode disconnectMode, ref System.Array custom)
 		{
 			PowerPointUI.DeleteMenu( applicationObject );
+			PopupManager.Uninitialize();
 		}
 
         /// <summary>      

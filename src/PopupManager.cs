@@ -22,6 +22,11 @@ namespace LectCommAddIn {
     /// Poll interval in milliseconds: 10 seconds.
     /// </summary>
     private const int UPDATE_INTERVAL = 10000;
+    /// <summary>
+    /// Where Initialize registered the sink, and its cookie, for Uninitialize.
+    /// </summary>
+    private static System.Runtime.InteropServices.UCOMIConnectionPoint connectionPoint = null;
+    private static int cookie;
 
 
     /// <summary>      
@@ -106,9 +111,19 @@ namespace LectCommAddIn {
       // Pass an event handler instance to the connection point.
       // This PopupManager class implements the application's
       // slide show event handlers.
-      int cookie;
       // A fresh PopupManager receives the events; its static state is shared.
       cp2.Advise(new PopupManager(), out cookie);    
+      connectionPoint = cp2;
+    }
+
+    /// <summary>
+    ///    Stops the thread and unregisters the sink that Initialize registered.
+    /// </summary>
+    public static void Uninitialize() {
+      StopPopupThread();
+      if (connectionPoint != null)
+        connectionPoint.Unadvise(cookie);
+      connectionPoint = null;
     }
 
 

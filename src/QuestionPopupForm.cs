@@ -42,13 +42,14 @@ namespace LectCommAddIn
 			if (screenToUse == null)
 				return;
 
-			// Bounds covers the whole screen, taskbar included.
-			Rectangle screenBounds = screenToUse.Bounds;
+			// WorkingArea leaves out the taskbar, wherever it is docked.
+			Rectangle screenBounds = screenToUse.WorkingArea;
 			// Keeps a 30-pixel margin from the right and bottom edges. For example, a form 200
-			// wide on a screen whose Right is 1920 gets x = 1920 - 200 - 30 = 1690.
+			// wide on a working area whose Right is 1920 gets x = 1920 - 200 - 30 = 1690.
 			int screenRight  = screenBounds.Right  - this.Width  - 30;
 			int screenBottom = screenBounds.Bottom - this.Height - 30;
-			this.SetDesktopLocation(screenRight, screenBottom);
+			// In screen coordinates, as WorkingArea is.
+			this.Location = new Point(screenRight, screenBottom);
 		}
 
 

@@ -26,6 +26,7 @@ namespace LectCommAddIn
       // Stored as DWORD 1 or 0, which the readers cast back to int.
       subKey.SetValue(POPUP_VALUE, popupEnabled ? 1 : 0);
       subKey.SetValue(SECONDARY_SCREEN_VALUE, useSecondaryScreen ? 1 : 0);
+      subKey.Close();
 	}
 
     /// <summary>      
@@ -40,6 +41,7 @@ namespace LectCommAddIn
       // A missing value defaults to 1: the popup is on by default. The value must be a DWORD for
       // the int cast to succeed.
       Object val = subKey.GetValue(POPUP_VALUE, 1);
+      subKey.Close();
       return (int)val > 0;
     }
     
@@ -54,6 +56,7 @@ namespace LectCommAddIn
         subKey = Registry.CurrentUser.CreateSubKey(REGISTRY_KEY);
       // A missing value defaults to 1: the secondary screen is also used by default.
       Object val = subKey.GetValue(SECONDARY_SCREEN_VALUE, 1);
+      subKey.Close();
       return (int)val > 0;
     }
   }

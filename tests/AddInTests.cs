@@ -209,7 +209,7 @@ namespace LectCommAddIn.Tests
 				ViewShow(host);
 				Assert.True(PumpUntil(() => ShownPopups().Length == popups, 5000));
 				Assert.Equal(
-					Screen.AllScreens.Take(popups).Select(screen => new Point(screen.Bounds.Right - 30 - size.Width, screen.Bounds.Bottom - 30 - size.Height)).OrderBy(corner => corner.X),
+					Screen.AllScreens.Take(popups).Select(screen => new Point(screen.WorkingArea.Right - 30 - size.Width, screen.WorkingArea.Bottom - 30 - size.Height)).OrderBy(corner => corner.X),
 					ShownPopups().Select(popup => popup.Location).OrderBy(corner => corner.X));
 			});
 		}

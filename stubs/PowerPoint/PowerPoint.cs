@@ -78,17 +78,18 @@ namespace Microsoft.Office.Interop.PowerPoint
 	/// </summary>
 	class ApplicationEvents : UCOMIConnectionPoint
 	{
-		private ArrayList sinks = new ArrayList();
+		private Hashtable sinks = new Hashtable();
+		private int lastCookie = 0;
 
 		public void Advise(Object pUnkSink, out int pdwCookie)
 		{
-			sinks.Add(pUnkSink);
-			pdwCookie = sinks.Count;
+			pdwCookie = ++lastCookie;
+			sinks[pdwCookie] = pUnkSink;
 		}
 
 		internal void Fire(int dispId, Object argument)
 		{
-			foreach (Object sink in sinks.ToArray())
+			foreach (Object sink in new ArrayList(sinks.Values))
 				foreach (MethodInfo method in sink.GetType().GetMethods())
 				{
 					DispIdAttribute id = (DispIdAttribute)Attribute.GetCustomAttribute(method, typeof(DispIdAttribute));
@@ -109,7 +110,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
 		public void Unadvise(int dwCookie)
 		{
-			throw new NotImplementedException();
+			sinks.Remove(dwCookie);
 		}
 
 		public void EnumConnections(out UCOMIEnumConnections ppEnum)

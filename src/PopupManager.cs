@@ -97,23 +97,23 @@ namespace LectCommAddIn {
     /// </summary>
     public static void Initialize() {
       // Get the connection point container for the connection point.
-      System.Runtime.InteropServices.UCOMIConnectionPointContainer cpc2 =
-        ((System.Runtime.InteropServices.UCOMIConnectionPointContainer)(object)Connect.applicationObject);
+      System.Runtime.InteropServices.UCOMIConnectionPointContainer connectionPointContainer =
+        (System.Runtime.InteropServices.UCOMIConnectionPointContainer)Connect.applicationObject;
 
       // Set the COM interface Guid of the event handler that we want.
       System.Guid applicationSinkGuid =
         typeof(PowerPoint.EApplication).GUID;
 
       // Find the connection point.
-      System.Runtime.InteropServices.UCOMIConnectionPoint cp2;
-      cpc2.FindConnectionPoint(ref applicationSinkGuid, out cp2);
+      System.Runtime.InteropServices.UCOMIConnectionPoint applicationConnectionPoint;
+      connectionPointContainer.FindConnectionPoint(ref applicationSinkGuid, out applicationConnectionPoint);
 
       // Pass an event handler instance to the connection point.
       // This PopupManager class implements the application's
       // slide show event handlers.
       // A fresh PopupManager receives the events; its static state is shared.
-      cp2.Advise(new PopupManager(), out cookie);    
-      connectionPoint = cp2;
+      applicationConnectionPoint.Advise(new PopupManager(), out cookie);    
+      connectionPoint = applicationConnectionPoint;
     }
 
     /// <summary>

@@ -43,13 +43,13 @@ namespace LectCommAddIn
 				return;
 
 			// WorkingArea leaves out the taskbar, wherever it is docked.
-			Rectangle screenBounds = screenToUse.WorkingArea;
+			Rectangle workingArea = screenToUse.WorkingArea;
 			// Keeps a 30-pixel margin from the right and bottom edges. For example, a form 200
-			// wide on a working area whose Right is 1920 gets x = 1920 - 200 - 30 = 1690.
-			int screenRight  = screenBounds.Right  - this.Width  - 30;
-			int screenBottom = screenBounds.Bottom - this.Height - 30;
+			// wide on a working area whose Right is 1920 gets left = 1920 - 200 - 30 = 1690.
+			int left = workingArea.Right  - this.Width  - 30;
+			int top  = workingArea.Bottom - this.Height - 30;
 			// In screen coordinates, as WorkingArea is.
-			this.Location = new Point(screenRight, screenBottom);
+			this.Location = new Point(left, top);
 		}
 
 

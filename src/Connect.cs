@@ -15,8 +15,7 @@ namespace LectCommAddIn
 	public class Connect : Object, Extensibility.IDTExtensibility2
 	{
 		/// <summary>
-		/// Static so PopupManager and PowerPointUI can reach the host; it stays null until
-		/// OnConnection has run.
+		/// Static so PopupManager can reach the host; it stays null until OnConnection has run.
 		/// </summary>
 		public static PowerPoint.Application applicationObject;
 		private static Object addInInstance;

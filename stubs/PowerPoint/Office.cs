@@ -61,7 +61,7 @@ namespace Microsoft.Office.Core
 		}
 
 		/// <summary>
-		/// The control with this caption; there is none, it throws.
+		/// The control with this caption; if there is none, it throws.
 		/// </summary>
 		public CommandBarControl this[String caption]
 		{
